@@ -29,6 +29,9 @@ public class BalaPJ : MonoBehaviour {
 				// Any hit ends the shot, so one missile removes at most one word level from one
 				// enemy.
 				terminarDisparo ();
+			} else if (transform.position.x - PJManager.instancia.transform.position.x > Vector2.Distance (PJManager.instancia.transform.position, PJManager.instancia.transformDistMaxEscrituraEnem.position)) {
+				// Past the typing range no enemy it was fired at is left to hit: the missile ends there.
+				terminarDisparo ();
 			}
 		}
 	}

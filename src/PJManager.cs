@@ -151,10 +151,8 @@ public class PJManager : MonoBehaviour {
 		coll2D =  Physics2D.OverlapCircle (transform.position,.9f,(1<<(int)Layers.LAYERS.enemigos) + (1<<(int)Layers.LAYERS.zonasTriunfo));
 		if (coll2D != null) {
 			if (coll2D.transform.gameObject.layer == (int)Layers.LAYERS.enemigos) {
-				// This sound plays on every frame of contact, even when the enemy already dealt
-				// damage.
-				sonidoDanio.Play ();
 				if (!listaEnemigosQueRecibiDanio.Contains (coll2D.transform.gameObject)) {
+					sonidoDanio.Play ();
 					if (!coll2D.transform.gameObject.GetComponent<Enemigo> ().soyJefeFinal) {
 						print ("encontro enemigo");
 						listaEnemigosQueRecibiDanio.Add (coll2D.transform.gameObject);

@@ -122,6 +122,11 @@ public class JuegoTests {
 		Assert.True (pj.sonidoExplosion.isPlaying);
 		Anfitrion.paso (0);
 		Assert.False (gato.gameObject.activeSelf);
+		// Un misil sin blanco (ya lo destruyó un golpe) termina pasado el alcance y vuelve al pool.
+		pj.iniciarDisparo ();
+		volar (bala);
+		Assert.False (bala.gameObject.activeSelf);
+		Assert.Equal (10, pj.balasPJinstanciadas.Count);
 	}
 
 	[Fact]
