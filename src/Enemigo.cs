@@ -31,8 +31,7 @@ public class Enemigo : MonoBehaviour {
 			// Typing only registers within the distance from the hero to
 			// transformDistMaxEscrituraEnem, and only for enemies not yet passed.
 			if (Vector2.Distance (PJManager.instancia.transform.position, transform.position) <= Vector2.Distance (PJManager.instancia.transform.position, PJManager.instancia.transformDistMaxEscrituraEnem.position)) {
-				var posPJ = PJManager.instancia.transform.position;
-				if (posPJ.x <= transform.position.x) {
+				if (PJManager.instancia.transform.position.x <= transform.position.x) {
 					//Va indicandome qué letra debo tocar para destruir
 
 					if (indiceLetrasPalabra < letrasPalabraDestruccion.Length) {
